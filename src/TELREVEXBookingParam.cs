@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Reflection;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Linq;
+
+namespace QuaviZo.sources
+{
+    /// <summary>
+    /// Root element name is fixed so existing parameter files keep loading.
+    /// </summary>
+    [XmlRoot("TELREVEXBookingParam"), System.Reflection.ObfuscationAttribute(Exclude = true)]
+    public class TELREVEXBookingParam
+    {
+        public string mediasDir;
+        public string mediasDirURL;
+        /// <summary>
+        /// Defaults to 100 when absent from the XML, since the constructor runs before
+        /// deserialization.
+        /// </summary>
+        public int maxEvents;
+        public bool modeDebug;
+        public bool modeSpecialPost;
+        public List<QuaviZo.sources.TELREVEXBookingElt> TELREVEXBookingElts = new List<QuaviZo.sources.TELREVEXBookingElt>();
+        public List<int> deletedBookingElts = new List<int>();
+
+        public TELREVEXBookingParam()
+        {
+            this.mediasDir = "";
+            this.mediasDirURL = "";
+            this.maxEvents = 100;
+        }
+
+        #region Serializer / DeSerializer Helper
+        public static string UTF8ByteArrayToString(Byte[] characters)
+        {
+
+            UTF8Encoding encoding = new UTF8Encoding();
+            string constructedString = encoding.GetString(characters);
+            return (constructedString);
+        }
+
+        public static Byte[] StringToUTF8ByteArray(string pXmlString)
+        {
+            UTF8Encoding encoding = new UTF8Encoding();
+            Byte[] byteArray = encoding.GetBytes(pXmlString);
+            return byteArray;
+        }
+
+        public static void SerializeObject(Object pObject, string filename)
+        {
+            try
+            {
+                string xmlizedString = null;
+                MemoryStream memoryStream = new MemoryStream();
+                XmlSerializer xs = new XmlSerializer(pObject.GetType());
+                XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+                xmlTextWriter.Formatting = Formatting.Indented;
+                xs.Serialize(xmlTextWriter, pObject);
+                xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
+
+                StreamWriter sw = File.CreateText(filename);
+                sw.Write(xmlizedString);
+                sw.Close();
+                sw.Dispose();
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error:" + e.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Returns "" on any failure, with the error discarded.
+        /// </summary>
+        public string saveToString()
+        {
+            try
+            {
+                MemoryStream memoryStream = new MemoryStream();
+                XmlSerializer xs = new XmlSerializer(this.GetType());
+                XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+                xmlTextWriter.Formatting = Formatting.Indented;
+                xs.Serialize(xmlTextWriter, this);
+                string xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
+                return xmlizedString;
+            }
+            catch
+            {
+
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Null or empty input gives null without touching the serializer; a parse error gives null
+        /// too.
+        /// </summary>
+        public TELREVEXBookingParam loadFromString(string s)
+        {
+            if (s == null || s == "") return null;
+            TELREVEXBookingParam gc = null;
+            try
+            {
+                XmlSerializer serializer1 = new XmlSerializer(typeof(TELREVEXBookingParam));
+
+                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(s));
+                gc = (TELREVEXBookingParam)serializer1.Deserialize(memoryStream1);
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error: " + e.Message.ToString());
+            }
+            return gc;
+        }
+        #endregion Serializer / DeSerializer Helper
+        /// <summary>
+        /// Null on failure. The xsi namespace is added only to a bare
+        /// "&lt;TELREVEXBookingParam&gt;" root.
+        /// </summary>
+        public TELREVEXBookingParam load(string fname)
+        {
+            TELREVEXBookingParam gc = null;
+            try
+            {
+                StreamReader sr = new StreamReader(fname);
+                string xmlString = sr.ReadToEnd();
+                sr.Close();
+                sr.Dispose();
+                if (xmlString.IndexOf("xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", System.StringComparison.OrdinalIgnoreCase) == -1)
+                {
+                    xmlString = xmlString.Replace("<TELREVEXBookingParam>", "<TELREVEXBookingParam xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
+                }
+                gc = new TELREVEXBookingParam();
+                XmlSerializer serializer1 = new XmlSerializer(this.GetType());
+                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(xmlString));
+                gc = (TELREVEXBookingParam)serializer1.Deserialize(memoryStream1);
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error: " + e.Message.ToString());
+            }
+            return gc;
+        }
+
+        public void write(string fname)
+        {
+            try
+            {
+                SerializeObject(this, fname);
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error: " + e.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Fills each source's rlu from TELREVEXKeyRoomListG. Entries are separated by ';', and
+        /// each is "roomList,group" using its first two comma fields. E.g. "a,g1;b,g2;a,g3" adds
+        /// a/g1 and b/g2; the second "a" is skipped because rl already exists. Entries with no
+        /// comma are ignored.
+        /// </summary>
+        public void putParams()
+        {
+            if (this.TELREVEXBookingElts != null && this.TELREVEXBookingElts.Count > 0)
+            {
+                for (int i = 0; i < this.TELREVEXBookingElts.Count; i++)
+                {
+                    QuaviZo.sources.TELREVEXBookingElt elt = this.TELREVEXBookingElts[i];
+                    if (elt != null)
+                    {
+                        if (elt.TELREVEXKeyRoomListG != "")
+                        {
+                            List<string> lll = elt.TELREVEXKeyRoomListG.Split(';').ToList();
+                            if (lll != null && lll.Count > 0)
+                            {
+                                for (int j = 0; j < lll.Count; j++)
+                                {
+                                    List<string> l2 = lll[j].Split(',').ToList();
+                                    if (l2 != null && l2.Count > 1)
+                                    {
+                                        // found means not found yet: it is cleared when an
+                                        // existing entry already has this room list name, so
+                                        // duplicates are not added.
+                                        bool found = true;
+                                        if (elt.rlu == null)
+                                        {
+                                            elt.rlu = new List<RoomLU>();
+                                        }
+                                        else
+                                        {
+                                            for (int k = 0; k < elt.rlu.Count; k++)
+                                            {
+                                                if (elt.rlu[k].rl == l2[0])
+                                                {
+                                                    found = false;
+                                                }
+                                            }
+                                        }
+                                        if (found)
+                                        {
+                                            QuaviZo.sources.RoomLU rlu = new QuaviZo.sources.RoomLU();
+                                            rlu.rl = l2[0];
+                                            rlu.ug = l2[1];
+                                            elt.rlu.Add(rlu);
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

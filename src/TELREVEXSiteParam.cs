@@ -1,0 +1,146 @@
+using System;
+using System.Text;
+using System.Reflection;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace QuaviZo.sources
+{
+    /// <summary>
+    /// Site settings kept as XML; rlu here is a plain string, not a list.
+    /// </summary>
+    [System.Reflection.ObfuscationAttribute(Exclude = true)]
+    public class TELREVEXSiteParam
+    {
+        public string TELREVEXKey;
+        public string rlu;
+        public bool bookinPolicy;
+        public TELREVEXSiteParam()
+        {
+            this.TELREVEXKey = "";
+            this.rlu = "";
+        }
+
+        #region Serializer / DeSerializer Helper
+        public static string UTF8ByteArrayToString(Byte[] characters)
+        {
+
+            UTF8Encoding encoding = new UTF8Encoding();
+            string constructedString = encoding.GetString(characters);
+            return (constructedString);
+        }
+
+        public static Byte[] StringToUTF8ByteArray(string pXmlString)
+        {
+            UTF8Encoding encoding = new UTF8Encoding();
+            Byte[] byteArray = encoding.GetBytes(pXmlString);
+            return byteArray;
+        }
+
+        public static void SerializeObject(Object pObject, string filename)
+        {
+            try
+            {
+                string xmlizedString = null;
+                MemoryStream memoryStream = new MemoryStream();
+                XmlSerializer xs = new XmlSerializer(pObject.GetType());
+                XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+                xmlTextWriter.Formatting = Formatting.Indented;
+                xs.Serialize(xmlTextWriter, pObject);
+                xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
+
+                StreamWriter sw = File.CreateText(filename);
+                sw.Write(xmlizedString);
+                sw.Close();
+                sw.Dispose();
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error:" + e.Message.ToString());
+            }
+        }
+
+        public string saveToString()
+        {
+            try
+            {
+                MemoryStream memoryStream = new MemoryStream();
+                XmlSerializer xs = new XmlSerializer(this.GetType());
+                XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+                xmlTextWriter.Formatting = Formatting.Indented;
+                xs.Serialize(xmlTextWriter, this);
+                string xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
+                return xmlizedString;
+            }
+            catch
+            {
+
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Null or empty input returns null; parse errors also give null.
+        /// </summary>
+        public TELREVEXSiteParam loadFromString(string s)
+        {
+            if (s == null || s == "") return null;
+            TELREVEXSiteParam gc = null;
+            try
+            {
+                XmlSerializer serializer1 = new XmlSerializer(typeof(TELREVEXSiteParam));
+
+                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(s));
+                gc = (TELREVEXSiteParam)serializer1.Deserialize(memoryStream1);
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error: " + e.Message.ToString());
+            }
+            return gc;
+        }
+        #endregion Serializer / DeSerializer Helper
+        /// <summary>
+        /// Null on failure; the xsi namespace is added only to a bare "&lt;TELREVEXSiteParam&gt;"
+        /// root.
+        /// </summary>
+        public TELREVEXSiteParam load(string fname)
+        {
+            TELREVEXSiteParam gc = null;
+            try
+            {
+                StreamReader sr = new StreamReader(fname);
+                string xmlString = sr.ReadToEnd();
+                sr.Close();
+                sr.Dispose();
+                if (xmlString.IndexOf("xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", System.StringComparison.OrdinalIgnoreCase) == -1)
+                {
+                    xmlString = xmlString.Replace("<TELREVEXSiteParam>", "<TELREVEXSiteParam xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
+                }
+                gc = new TELREVEXSiteParam();
+                XmlSerializer serializer1 = new XmlSerializer(this.GetType());
+                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(xmlString));
+                gc = (TELREVEXSiteParam)serializer1.Deserialize(memoryStream1);
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error: " + e.Message.ToString());
+            }
+            return gc;
+        }
+
+        public void write(string fname)
+        {
+            try
+            {
+                SerializeObject(this, fname);
+            }
+            catch (Exception e)
+            {
+                System.Console.WriteLine("error: " + e.Message.ToString());
+            }
+        }
+
+    }
+}
