@@ -145,7 +145,7 @@ namespace QuaviZo.sources
         }
         /// <summary>
         /// Copies only the settings. Rooms, Batiments, deletion lists and the runtime b and rlu are
-        /// not carried over, and modifs is false. requeaURL is not copied.
+        /// not carried over, and modifs is false.
         /// </summary>
         public TELREVEXBookingElt copie()
         {
@@ -159,6 +159,7 @@ namespace QuaviZo.sources
                 a.nbreJours1 = this.nbreJours1;
                 a.exchange2007URL = this.exchange2007URL;
                 a.exchange2010URL = this.exchange2010URL;
+                a.requeaURL = this.requeaURL;
                 a.grrURL = this.grrURL;
                 a.user = this.user;
                 a.password = this.password;

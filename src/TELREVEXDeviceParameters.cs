@@ -55,10 +55,8 @@ namespace QuaviZo.sources
         }
 
         /// <summary>
-        /// Returns true when the two differ, despite the name. It also returns true as soon as both
-        /// androidParams are null or both windowsParams are null, so false is possible only when
-        /// both sides carry both parts with equal values. Null on this side against a set value on
-        /// p is not tested by the null checks and reaches the field comparisons.
+        /// Returns true when the two differ, despite the name: a field differs, or androidParams or
+        /// windowsParams is set on one side and null on the other.
         /// </summary>
         public bool compare(TELREVEXDeviceParameters p)
         {
@@ -71,8 +69,8 @@ namespace QuaviZo.sources
             if (p.setVar2 != this.setVar2) return true;
             if (p.levelID != this.levelID) return true;
             if (p.fullName != this.fullName) return true;
-            if (p.androidParams == null && this.androidParams == null) return true;
-            if (p.windowsParams == null && this.windowsParams == null) return true;
+            if (p.androidParams != null && this.androidParams == null) return true;
+            if (p.windowsParams != null && this.windowsParams == null) return true;
             if (p.androidParams == null && this.androidParams != null) return true;
             if (p.windowsParams == null && this.windowsParams != null) return true;
             if (p.windowsParams != null && this.windowsParams != null)
