@@ -72,7 +72,7 @@ namespace QuaviZo.sources
 
         /// <summary>
         /// Writes the XML to filename, replacing any existing file; errors go to the console and
-        /// are not rethrown.
+        /// are rethrown.
         /// </summary>
         public static void SerializeObject(Object pObject, string filename)
         {
@@ -86,7 +86,7 @@ namespace QuaviZo.sources
                 xs.Serialize(xmlTextWriter, pObject);
                 xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
 
-                StreamWriter sw = File.CreateText(filename);
+                using StreamWriter sw = File.CreateText(filename);
                 sw.Write(xmlizedString);
                 sw.Close();
                 sw.Dispose();
@@ -94,6 +94,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error:" + e.Message.ToString());
+                throw;
             }
         }
 
@@ -107,7 +108,7 @@ namespace QuaviZo.sources
             TELREVEXBooking gc = null;
             try
             {
-                StreamReader sr = new StreamReader(fname);
+                using StreamReader sr = new StreamReader(fname);
                 string xmlString = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
@@ -126,6 +127,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                gc = null;
             }
             return gc;
         }
@@ -139,6 +141,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                throw;
             }
         }
 

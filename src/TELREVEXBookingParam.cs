@@ -62,7 +62,7 @@ namespace QuaviZo.sources
                 xs.Serialize(xmlTextWriter, pObject);
                 xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
 
-                StreamWriter sw = File.CreateText(filename);
+                using StreamWriter sw = File.CreateText(filename);
                 sw.Write(xmlizedString);
                 sw.Close();
                 sw.Dispose();
@@ -70,6 +70,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error:" + e.Message.ToString());
+                throw;
             }
         }
 
@@ -126,7 +127,7 @@ namespace QuaviZo.sources
             TELREVEXBookingParam gc = null;
             try
             {
-                StreamReader sr = new StreamReader(fname);
+                using StreamReader sr = new StreamReader(fname);
                 string xmlString = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
@@ -142,6 +143,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                gc = null;
             }
             return gc;
         }
@@ -155,6 +157,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                throw;
             }
         }
 

@@ -128,7 +128,7 @@ namespace QuaviZo.sources
                 xs.Serialize(xmlTextWriter, pObject);
                 xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
 
-                StreamWriter sw = File.CreateText(filename);
+                using StreamWriter sw = File.CreateText(filename);
                 sw.Write(xmlizedString);
                 sw.Close();
                 sw.Dispose();
@@ -136,6 +136,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error:" + e.Message.ToString());
+                throw;
             }
         }
 
@@ -188,7 +189,7 @@ namespace QuaviZo.sources
             TELREVEXDevicesParameters gc = null;
             try
             {
-                StreamReader sr = new StreamReader(fname);
+                using StreamReader sr = new StreamReader(fname);
                 string xmlString = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
@@ -204,6 +205,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                gc = null;
             }
             return gc;
         }
@@ -217,6 +219,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                throw;
             }
         }
     }

@@ -50,7 +50,7 @@ namespace QuaviZo.sources
                 xs.Serialize(xmlTextWriter, pObject);
                 xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
 
-                StreamWriter sw = File.CreateText(filename);
+                using StreamWriter sw = File.CreateText(filename);
                 sw.Write(xmlizedString);
                 sw.Close();
                 sw.Dispose();
@@ -58,6 +58,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error:" + e.Message.ToString());
+                throw;
             }
         }
 
@@ -110,7 +111,7 @@ namespace QuaviZo.sources
             TELREVEXSiteParam gc = null;
             try
             {
-                StreamReader sr = new StreamReader(fname);
+                using StreamReader sr = new StreamReader(fname);
                 string xmlString = sr.ReadToEnd();
                 sr.Close();
                 sr.Dispose();
@@ -126,6 +127,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                gc = null;
             }
             return gc;
         }
@@ -139,6 +141,7 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
+                throw;
             }
         }
 

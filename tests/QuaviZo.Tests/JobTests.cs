@@ -72,6 +72,7 @@ namespace QuaviZo.Tests
                 Assert.Equal("b1.xml", q.TELREVEXBookingElts[0].filename);
                 Assert.Equal("Green", q.TELREVEXBookingElts[0].Rooms[0].name);
             }
+            Assert.ThrowsAny<IOException>(() => p.write(Path.Combine(dir, "missing", "params.xml")));
         }
 
         [Fact]
@@ -262,10 +263,12 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Load_gives_null_for_a_missing_file_or_a_folder()
+        public void Load_gives_null_for_a_missing_file_a_folder_or_a_file_that_does_not_parse()
         {
             string missing = Path.Combine(dir, "missing.xml");
-            foreach (string f in new[] { missing, dir })
+            string notXml = Path.Combine(dir, "not.xml");
+            File.WriteAllText(notXml, "not xml");
+            foreach (string f in new[] { missing, dir, notXml })
             {
                 Assert.Null(new TELREVEXBookingParam().load(f));
                 Assert.Null(new TELREVEXBooking().load(f));
