@@ -120,9 +120,9 @@ namespace QuaviZo.sources
                     xmlString = xmlString.Replace("<TELREVEXBooking>", "<TELREVEXBooking xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
                 }
                 gc = new TELREVEXBooking();
-                XmlSerializer serializer1 = new XmlSerializer(this.GetType());
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(xmlString));
-                gc = (TELREVEXBooking)serializer1.Deserialize(memoryStream1);
+                XmlSerializer serializer = new XmlSerializer(this.GetType());
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
+                gc = (TELREVEXBooking)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {
@@ -189,16 +189,16 @@ namespace QuaviZo.sources
                 // against a non-empty list does not.
                 if (this.rlu != null && b.rlu == null || this.rlu == null && b.rlu != null)
                 {
-                    bool pbFlag = true;
+                    bool differ = true;
                     if (this.rlu != null && this.rlu.Count == 0)
                     {
-                        pbFlag = false;
+                        differ = false;
                     }
                     if (b.rlu != null && b.rlu.Count == 0)
                     {
-                        pbFlag = false;
+                        differ = false;
                     }
-                    if (pbFlag)
+                    if (differ)
                     {
                         debug += "rlu: one null, other not null";
                         return false;

@@ -106,10 +106,10 @@ namespace QuaviZo.sources
             TELREVEXBookingParam gc = null;
             try
             {
-                XmlSerializer serializer1 = new XmlSerializer(typeof(TELREVEXBookingParam));
+                XmlSerializer serializer = new XmlSerializer(typeof(TELREVEXBookingParam));
 
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(s));
-                gc = (TELREVEXBookingParam)serializer1.Deserialize(memoryStream1);
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(s));
+                gc = (TELREVEXBookingParam)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {
@@ -136,9 +136,9 @@ namespace QuaviZo.sources
                     xmlString = xmlString.Replace("<TELREVEXBookingParam>", "<TELREVEXBookingParam xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
                 }
                 gc = new TELREVEXBookingParam();
-                XmlSerializer serializer1 = new XmlSerializer(this.GetType());
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(xmlString));
-                gc = (TELREVEXBookingParam)serializer1.Deserialize(memoryStream1);
+                XmlSerializer serializer = new XmlSerializer(this.GetType());
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
+                gc = (TELREVEXBookingParam)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {
@@ -178,18 +178,15 @@ namespace QuaviZo.sources
                     {
                         if (elt.TELREVEXKeyRoomListG != "")
                         {
-                            List<string> lll = elt.TELREVEXKeyRoomListG.Split(';').ToList();
-                            if (lll != null && lll.Count > 0)
+                            List<string> entries = elt.TELREVEXKeyRoomListG.Split(';').ToList();
+                            if (entries != null && entries.Count > 0)
                             {
-                                for (int j = 0; j < lll.Count; j++)
+                                for (int j = 0; j < entries.Count; j++)
                                 {
-                                    List<string> l2 = lll[j].Split(',').ToList();
-                                    if (l2 != null && l2.Count > 1)
+                                    List<string> fields = entries[j].Split(',').ToList();
+                                    if (fields != null && fields.Count > 1)
                                     {
-                                        // found means not found yet: it is cleared when an
-                                        // existing entry already has this room list name, so
-                                        // duplicates are not added.
-                                        bool found = true;
+                                        bool isNew = true;
                                         if (elt.rlu == null)
                                         {
                                             elt.rlu = new List<RoomLU>();
@@ -198,17 +195,17 @@ namespace QuaviZo.sources
                                         {
                                             for (int k = 0; k < elt.rlu.Count; k++)
                                             {
-                                                if (elt.rlu[k].rl == l2[0])
+                                                if (elt.rlu[k].rl == fields[0])
                                                 {
-                                                    found = false;
+                                                    isNew = false;
                                                 }
                                             }
                                         }
-                                        if (found)
+                                        if (isNew)
                                         {
                                             QuaviZo.sources.RoomLU rlu = new QuaviZo.sources.RoomLU();
-                                            rlu.rl = l2[0];
-                                            rlu.ug = l2[1];
+                                            rlu.rl = fields[0];
+                                            rlu.ug = fields[1];
                                             elt.rlu.Add(rlu);
                                         }
                                     }

@@ -168,10 +168,10 @@ namespace QuaviZo.sources
             TELREVEXDevicesParameters gc = null;
             try
             {
-                XmlSerializer serializer1 = new XmlSerializer(typeof(TELREVEXDevicesParameters));
+                XmlSerializer serializer = new XmlSerializer(typeof(TELREVEXDevicesParameters));
 
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(s));
-                gc = (TELREVEXDevicesParameters)serializer1.Deserialize(memoryStream1);
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(s));
+                gc = (TELREVEXDevicesParameters)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {
@@ -198,9 +198,9 @@ namespace QuaviZo.sources
                     xmlString = xmlString.Replace("<TELREVEXDevicesParameters>", "<TELREVEXDevicesParameters xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
                 }
                 gc = new TELREVEXDevicesParameters();
-                XmlSerializer serializer1 = new XmlSerializer(this.GetType());
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(xmlString));
-                gc = (TELREVEXDevicesParameters)serializer1.Deserialize(memoryStream1);
+                XmlSerializer serializer = new XmlSerializer(this.GetType());
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
+                gc = (TELREVEXDevicesParameters)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {

@@ -90,10 +90,10 @@ namespace QuaviZo.sources
             TELREVEXSiteParam gc = null;
             try
             {
-                XmlSerializer serializer1 = new XmlSerializer(typeof(TELREVEXSiteParam));
+                XmlSerializer serializer = new XmlSerializer(typeof(TELREVEXSiteParam));
 
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(s));
-                gc = (TELREVEXSiteParam)serializer1.Deserialize(memoryStream1);
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(s));
+                gc = (TELREVEXSiteParam)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {
@@ -120,9 +120,9 @@ namespace QuaviZo.sources
                     xmlString = xmlString.Replace("<TELREVEXSiteParam>", "<TELREVEXSiteParam xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
                 }
                 gc = new TELREVEXSiteParam();
-                XmlSerializer serializer1 = new XmlSerializer(this.GetType());
-                MemoryStream memoryStream1 = new MemoryStream(StringToUTF8ByteArray(xmlString));
-                gc = (TELREVEXSiteParam)serializer1.Deserialize(memoryStream1);
+                XmlSerializer serializer = new XmlSerializer(this.GetType());
+                MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
+                gc = (TELREVEXSiteParam)serializer.Deserialize(memoryStream);
             }
             catch (Exception e)
             {
