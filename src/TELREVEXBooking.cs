@@ -33,15 +33,13 @@ namespace QuaviZo.sources
         {
 
             UTF8Encoding encoding = new UTF8Encoding();
-            string constructedString = encoding.GetString(characters);
-            return (constructedString);
+            return encoding.GetString(characters);
         }
 
         public static Byte[] StringToUTF8ByteArray(string pXmlString)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            Byte[] byteArray = encoding.GetBytes(pXmlString);
-            return byteArray;
+            return encoding.GetBytes(pXmlString);
         }
 
         /// <summary>
@@ -58,10 +56,9 @@ namespace QuaviZo.sources
                 xmlTextWriter.Formatting = Formatting.Indented;
                 xs.Serialize(xmlTextWriter, pObject);
 
-                // Reads the whole buffer through BaseStream, which is the MemoryStream given to
-                // the writer, so the XML text includes any UTF-8 preamble the writer emitted.
-                string xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
-                return xmlizedString;
+                // The whole buffer is read, so the XML text includes any UTF-8 preamble the writer
+                // emitted.
+                return UTF8ByteArrayToString(memoryStream.ToArray());
             }
             catch (Exception e)
             {
@@ -78,18 +75,15 @@ namespace QuaviZo.sources
         {
             try
             {
-                string xmlizedString = null;
                 MemoryStream memoryStream = new MemoryStream();
                 XmlSerializer xs = new XmlSerializer(pObject.GetType());
                 XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
                 xmlTextWriter.Formatting = Formatting.Indented;
                 xs.Serialize(xmlTextWriter, pObject);
-                xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
+                string xmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
 
                 using StreamWriter sw = File.CreateText(filename);
                 sw.Write(xmlizedString);
-                sw.Close();
-                sw.Dispose();
             }
             catch (Exception e)
             {
@@ -110,8 +104,6 @@ namespace QuaviZo.sources
             {
                 using StreamReader sr = new StreamReader(fname);
                 string xmlString = sr.ReadToEnd();
-                sr.Close();
-                sr.Dispose();
                 // When the xsi namespace is missing, it is added to the bare root tag so xsi
                 // attributes in the body still resolve. Only an exact "<TELREVEXBooking>" tag is
                 // rewritten; a root that already has attributes is left as is.
@@ -119,7 +111,6 @@ namespace QuaviZo.sources
                 {
                     xmlString = xmlString.Replace("<TELREVEXBooking>", "<TELREVEXBooking xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
                 }
-                gc = new TELREVEXBooking();
                 XmlSerializer serializer = new XmlSerializer(this.GetType());
                 MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
                 gc = (TELREVEXBooking)serializer.Deserialize(memoryStream);

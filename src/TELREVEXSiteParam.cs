@@ -27,33 +27,28 @@ namespace QuaviZo.sources
         {
 
             UTF8Encoding encoding = new UTF8Encoding();
-            string constructedString = encoding.GetString(characters);
-            return (constructedString);
+            return encoding.GetString(characters);
         }
 
         public static Byte[] StringToUTF8ByteArray(string pXmlString)
         {
             UTF8Encoding encoding = new UTF8Encoding();
-            Byte[] byteArray = encoding.GetBytes(pXmlString);
-            return byteArray;
+            return encoding.GetBytes(pXmlString);
         }
 
         public static void SerializeObject(Object pObject, string filename)
         {
             try
             {
-                string xmlizedString = null;
                 MemoryStream memoryStream = new MemoryStream();
                 XmlSerializer xs = new XmlSerializer(pObject.GetType());
                 XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
                 xmlTextWriter.Formatting = Formatting.Indented;
                 xs.Serialize(xmlTextWriter, pObject);
-                xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
+                string xmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
 
                 using StreamWriter sw = File.CreateText(filename);
                 sw.Write(xmlizedString);
-                sw.Close();
-                sw.Dispose();
             }
             catch (Exception e)
             {
@@ -71,8 +66,7 @@ namespace QuaviZo.sources
                 XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
                 xmlTextWriter.Formatting = Formatting.Indented;
                 xs.Serialize(xmlTextWriter, this);
-                string xmlizedString = UTF8ByteArrayToString(((MemoryStream)xmlTextWriter.BaseStream).ToArray());
-                return xmlizedString;
+                return UTF8ByteArrayToString(memoryStream.ToArray());
             }
             catch
             {
@@ -113,13 +107,10 @@ namespace QuaviZo.sources
             {
                 using StreamReader sr = new StreamReader(fname);
                 string xmlString = sr.ReadToEnd();
-                sr.Close();
-                sr.Dispose();
                 if (xmlString.IndexOf("xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"", System.StringComparison.OrdinalIgnoreCase) == -1)
                 {
                     xmlString = xmlString.Replace("<TELREVEXSiteParam>", "<TELREVEXSiteParam xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">");
                 }
-                gc = new TELREVEXSiteParam();
                 XmlSerializer serializer = new XmlSerializer(this.GetType());
                 MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xmlString));
                 gc = (TELREVEXSiteParam)serializer.Deserialize(memoryStream);
