@@ -201,7 +201,7 @@ namespace QuaviZo.sources
                 ri.roomEmail = calendarName;
             }
             // The group list is set only when a booking policy has at least one group; otherwise
-            // roomEmail's partner field is left at its default.
+            // bookinPolicyGroupList is left at its default ("").
             if (this.bp != null && this.bp.groups != null && this.bp.groups.Count > 0)
             {
                 ri.bookinPolicyGroupList = string.Join(",", this.bp.groups.ToArray());
