@@ -7,14 +7,14 @@ using Xunit;
 namespace QuaviZo.Tests
 {
     /// <summary>
-    /// One test for each job of the library, then the rules and error paths the jobs rest on.
+    /// One test for each use of the library, then the rules and error paths they rest on.
     /// Files go to a temporary folder that is removed afterwards.
     /// </summary>
-    public class JobTests : IDisposable
+    public class LibraryTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "quavizo-" + Guid.NewGuid().ToString("N"));
 
-        public JobTests()
+        public LibraryTests()
         {
             Directory.CreateDirectory(dir);
         }
@@ -52,7 +52,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job1_BookingParam_round_trips_through_file_and_string()
+        public void BookingParam_round_trips_through_file_and_string()
         {
             TELREVEXBookingParam p = new TELREVEXBookingParam();
             p.maxEvents = 7;
@@ -76,7 +76,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job2_putParams_fills_rlu_skipping_entries_without_comma_and_repeated_lists()
+        public void BookingParam_putParams_fills_rlu_skipping_entries_without_comma_and_repeated_lists()
         {
             TELREVEXBookingParam p = new TELREVEXBookingParam();
             TELREVEXBookingElt elt = new TELREVEXBookingElt();
@@ -95,7 +95,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job3_Booking_round_trips_through_file()
+        public void Booking_round_trips_through_file()
         {
             TELREVEXBooking b = NewBooking();
             b.rlu = new List<RoomLU> { new RoomLU { rl = "a", ug = "g1" } };
@@ -111,7 +111,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job4_compare_names_the_field_that_changed()
+        public void Booking_compare_names_the_field_that_changed()
         {
             string debug = "";
             TELREVEXBooking other = NewBooking();
@@ -127,7 +127,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job4_compare_rules_for_rlu()
+        public void Booking_compare_rules_for_rlu()
         {
             string debug = "";
             TELREVEXBooking a = NewBooking();
@@ -145,7 +145,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job5_copieRI_publishes_name_email_and_policy_groups()
+        public void Room_copieRI_publishes_name_email_and_policy_groups()
         {
             Room r = NewRoom(1, "Blue", "mail:blue@example.com");
             r.bp = new roomBookinPolicy();
@@ -165,7 +165,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job6_Room_copie_and_update()
+        public void Room_copie_and_update()
         {
             Room r = NewRoom(4, "Blue", "blue");
             r.modifs = true;
@@ -187,7 +187,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job7_BookingElt_copie_and_pending_changes()
+        public void BookingElt_copie_and_pending_changes()
         {
             TELREVEXBookingElt elt = new TELREVEXBookingElt();
             elt.exchange2007URL = "u2007";
@@ -222,7 +222,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job8_DevicesParameters_round_trip_and_compare()
+        public void DevicesParameters_round_trip_and_compare()
         {
             TELREVEXDevicesParameters ps = new TELREVEXDevicesParameters();
             ps.parameters.Add(Device(false, true));
@@ -245,7 +245,7 @@ namespace QuaviZo.Tests
         }
 
         [Fact]
-        public void Job9_SiteParam_round_trips_through_file_and_string()
+        public void SiteParam_round_trips_through_file_and_string()
         {
             TELREVEXSiteParam s = new TELREVEXSiteParam();
             s.TELREVEXKey = "key";
