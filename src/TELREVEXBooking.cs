@@ -118,7 +118,6 @@ namespace QuaviZo.sources
             catch (Exception e)
             {
                 System.Console.WriteLine("error: " + e.Message.ToString());
-                gc = null;
             }
             return gc;
         }
